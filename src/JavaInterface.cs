@@ -9,6 +9,7 @@ public class JavaInterface : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 
 		PaymentSDK.getInstance().PaymentSDKOnCreat();
+		PaymentSDK.getInstance().setHandleName(gameObject.name);
 	}
 
 	public void handleResult(string result){

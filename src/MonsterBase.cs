@@ -107,6 +107,28 @@ public class MonsterBase : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Takes one hp unless already hurting or dead, plays the hurt or death sound, and removes the
+    /// monster deadDelayTime after death. The hurt window lasts only with isNeedHurtCutdonw.
+    /// Returns whether the hit was taken.
+    /// </summary>
+    protected bool TakeHurt()
+    {
+        if (isHutring || isMonsterDead)
+        {
+            return false;
+        }
+        isHutring = isNeedHurtCutdonw;
+        MonsterHP--;
+        isMonsterDead = MonsterHP <= 0;
+        PlayMonsterMusic(isMonsterDead ? MonsterMusicType.死亡 : MonsterMusicType.受伤);
+        if (isMonsterDead)
+        {
+            Destroy(gameObject, deadDelayTime);
+        }
+        return true;
+    }
+
     #region 怪物音效参数
     protected void PlayMonsterMusic(MonsterMusicType musicType)
     {
