@@ -69,10 +69,11 @@ namespace UnityEngine
 				Step(step);
 		}
 
+		/// <summary>A behaviour enabled during this pass waits for the next frame; one disabled during it is skipped.</summary>
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour b in behaviours.ToArray())
-				if (b.live && b.started && !b.destroyed)
+			foreach (MonoBehaviour b in behaviours.Where(b => b.live && b.started).ToArray())
+				if (b.live && !b.destroyed)
 					Call(b, message);
 		}
 
