@@ -25,7 +25,10 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		// The payment manager lives for the process: answer a purchase an earlier test left waiting.
+		TSingleton<PaymentManager>.Instance.onPaymentResult(PaymentResultCode.PAYMENT_FAILED);
 		EngineLoop.Reset();
+		GMGSDK.Reset();
 		PlayerPrefs.DeleteAll();
 	}
 

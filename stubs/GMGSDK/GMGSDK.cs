@@ -17,6 +17,14 @@ public static class GMGSDK
 	/// <summary>Every impression sent with SendGamePromotionLog, in order.</summary>
 	internal static readonly List<(int pos, int id)> Impressions = new List<(int pos, int id)>();
 
+	/// <summary>Host side: the SDK as on a new start, with no promotions, impressions or cool-down.</summary>
+	internal static void Reset()
+	{
+		lastPlay = -CoolDown;
+		promotions.Clear();
+		Impressions.Clear();
+	}
+
 	public static void Init(SDKCallback callback)
 	{
 		Callback = callback;

@@ -281,6 +281,7 @@ namespace UnityEngine
 			frameCount = 0;
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			Input.mousePosition = Vector3.zero;
+			GUI.click = null;
 		}
 	}
 

@@ -298,8 +298,15 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		/// <summary>No input reaches IMGUI here, so the toggle keeps its value.</summary>
-		public static bool Toggle(Rect position, bool value, string text) => value;
+		/// <summary>Host side: the text of the control the user clicks; the next OnGUI that draws it receives the click.</summary>
+		internal static string click;
+
+		public static bool Toggle(Rect position, bool value, string text)
+		{
+			if (click != text) return value;
+			click = null;
+			return !value;
+		}
 	}
 
 	public abstract class PropertyAttribute : Attribute { }
