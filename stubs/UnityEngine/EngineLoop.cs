@@ -306,7 +306,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1 : 0;
 	}
 
 	public static class Time
@@ -316,8 +315,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeScale { get; set; } = 1;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static int frameCount => EngineLoop.frameCount;
 	}
 
 	public enum KeyCode { None = 0, Escape = 27 }

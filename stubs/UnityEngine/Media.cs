@@ -93,11 +93,9 @@ namespace UnityEngine
 			}
 		}
 		public void SetBool(int id, bool value) => parameters[id] = value;
-		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 		public bool GetBool(int id) => parameters.TryGetValue(id, out object v) && (bool)v;
 		public void SetFloat(int id, float value) => parameters[id] = value;
 		public float GetFloat(int id) => parameters.TryGetValue(id, out object v) ? (float)v : 0;
-		public void SetTrigger(string name) => SetBool(name, true);
 
 		/// <summary>Enters the state; its normalized time then runs on with time, one unit per second.</summary>
 		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -105,7 +103,6 @@ namespace UnityEngine
 			state = stateNameHash;
 			stateStart = Time.time - (float.IsInfinity(normalizedTime) ? 0 : normalizedTime);
 		}
-		public void Play(string stateName) => Play(StringToHash(stateName));
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state, Time.time - stateStart);
 	}
 
@@ -116,7 +113,6 @@ namespace UnityEngine
 		internal AnimatorStateInfo(int hash, float time) { this.hash = hash; this.time = time; }
 		public int fullPathHash => hash;
 		public float normalizedTime => time;
-		public bool IsName(string name) => Animator.StringToHash(name) == hash;
 		/// <summary>States have no tags without a controller asset.</summary>
 		public bool IsTag(string tag) => false;
 	}
@@ -159,7 +155,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Simulate(float t, bool withChildren = true, bool restart = true) => time = restart ? t : time + t;
 		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
 	}
 
 	public class Texture : Object { }
@@ -251,16 +246,12 @@ namespace UnityEngine
 			Data[key] = Convert.ToString(value, CultureInfo.InvariantCulture);
 			Save();
 		}
-		public static void Save() => File.WriteAllLines(FilePath, Data.Select(p => p.Key + "\t" + p.Value));
+		static void Save() => File.WriteAllLines(FilePath, Data.Select(p => p.Key + "\t" + p.Value));
 		public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out string v) && int.TryParse(v, out int r) ? r : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) =>
 			Data.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
-		public static void SetString(string key, string value) => Set(key, value);
-		public static bool HasKey(string key) => Data.ContainsKey(key);
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
 		public static void DeleteAll() { Data.Clear(); Save(); }
 	}
 
@@ -271,7 +262,6 @@ namespace UnityEngine
 		readonly Task<byte[]> task;
 		public WWW(string url)
 		{
-			this.url = url;
 			try
 			{
 				task = url.StartsWith("http://") || url.StartsWith("https://") ? http.GetByteArrayAsync(url)
@@ -282,10 +272,9 @@ namespace UnityEngine
 				task = Task.FromException<byte[]>(e);
 			}
 		}
-		public string url { get; }
 		public bool isDone => task.IsCompleted;
 		public string error => isDone && !task.IsCompletedSuccessfully ? task.Exception?.InnerException?.Message ?? "cancelled" : null;
-		public byte[] bytes => isDone && task.IsCompletedSuccessfully ? task.Result : null;
+		byte[] bytes => isDone && task.IsCompletedSuccessfully ? task.Result : null;
 		public Texture2D texture => bytes == null ? null : new Texture2D(0, 0) { data = bytes };
 		public void Dispose() { }
 	}

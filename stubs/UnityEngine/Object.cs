@@ -135,7 +135,6 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go?.transform;
 		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
@@ -183,12 +182,9 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.methodName == methodName);
-		public void StopCoroutine(IEnumerator routine) => coroutines.RemoveAll(c => c.routine == routine);
-		public void StopCoroutine(Coroutine routine) => coroutines.Remove(routine);
 		public void StopAllCoroutines() => coroutines.Clear();
 
 		public void Invoke(string methodName, float time) => EngineLoop.invokes.Add((this, methodName, Time.time + time));
-		public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.target == this);
 	}
 
 	public sealed class GameObject : Object
@@ -225,7 +221,6 @@ namespace UnityEngine
 			EngineLoop.Refresh(this);
 		}
 
-		public bool CompareTag(string t) => tag == t;
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -273,7 +268,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-		public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
 		public Vector3 position
 		{
