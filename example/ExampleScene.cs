@@ -55,8 +55,9 @@ public static class ExampleScene
 		GameObject root = Make("UI Root", null, false);
 		root.AddComponent<UIManager>();
 		root.transform.position = new Vector3(0, -1000, 0);
-		Add<Camera>("UICamera", root).orthographic = true;
-		root.transform.Find("UICamera").gameObject.AddComponent<UICamera>();
+		Camera uiCamera = Add<Camera>("UICamera", root);
+		uiCamera.orthographic = true;
+		uiCamera.gameObject.AddComponent<UICamera>();
 		GameObject prefabs = Make("Prefabs", root, false);
 
 		PlayUIManager ui = Add<PlayUIManager>("PlayUI", root);

@@ -51,7 +51,7 @@ namespace UnityEngine
 			foreach (var i in invokes.ToArray())
 				if (Time.time >= i.due && invokes.Remove(i) && i.target)
 					Call(i.target, i.name);
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			foreach (MonoBehaviour b in behaviours.Where(b => b.coroutines.Count > 0).ToArray())
 				foreach (Coroutine co in b.coroutines.ToArray())
 					if (!b.destroyed && b.coroutines.Contains(co) && Ready(co))
 						Advance(b, co);

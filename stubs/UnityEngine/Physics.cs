@@ -122,13 +122,15 @@ namespace UnityEngine
 				if (g.activeInHierarchy && g.GetComponent<Rigidbody>() is Rigidbody r && !r.isKinematic)
 					g.transform.position += r.velocity * dt;
 			Collider[] cols = Live(AllLayers).ToArray();
+			var boxes = cols.Select(c => c.Box).ToArray();
+			var bodies = cols.Select(c => c.Body).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			var enter = new List<(Collider a, Collider b)>();
 			for (int i = 0; i < cols.Length; i++)
 				for (int j = i + 1; j < cols.Length; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || (a.Body != null && a.Body == b.Body) || !Overlap(a.Box, b.Box))
+					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || (bodies[i] != null && bodies[i] == bodies[j]) || !Overlap(boxes[i], boxes[j]))
 						continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b))) enter.Add((a, b));
