@@ -23,6 +23,7 @@ public class Monster : MonoBehaviour
     public bool doTurn;
     public bool isAttack = false;
     private bool isDead;
+    private bool isDeadShown;
     public float watchRadius = 5f;
     private float hurtTime = 0.5f;
     public float hurtLastTime = 5f;
@@ -241,10 +242,9 @@ public class Monster : MonoBehaviour
         {
             if (animState.IsTag("Dead") || isDead)
             {
-                if (animState.normalizedTime > 0.8f)
+                if (animState.normalizedTime > 0.8f && !isDeadShown)
                 {
-                    // Runs every step past 0.8, so a big coin is created on each step until the
-                    // object is destroyed.
+                    isDeadShown = true;
                     monster.SetActive(false);
                     CreateBigCoin();
                     if (effect)
@@ -647,6 +647,7 @@ public class Monster : MonoBehaviour
         mRigidbody.isKinematic = false;
         deadFadeTime = 10;
         isDead = false;
+        isDeadShown = false;
 
     }
     #endregion

@@ -68,7 +68,7 @@ public class MonsterTests : GameTest
 		Run(1);
 		Assert.False(m.monster.activeSelf);
 		Assert.True(m.effect.activeSelf);
-		Assert.True(GameObject.Find("bigCoin(Clone)"));
+		Assert.Single(EngineLoop.objects, g => g.name == "bigCoin(Clone)");
 		Run(2);
 		Assert.True(m == null);
 	}
