@@ -34,6 +34,11 @@ public static class InitPlayer
         PlayerControl control = player.AddComponent<PlayerControl>();
         control.roleSkin = skin;
         control.headTransform = head;
+        // The HUD is kept across levels: redraw its hearts for the new player.
+        if (PlayPanel.self)
+        {
+            PlayPanel.self.initBtnEnable();
+        }
         GameState.state = eGameState.running;
         CameraControl.self.SetTarget(player);
     }

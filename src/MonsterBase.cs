@@ -110,9 +110,10 @@ public class MonsterBase : MonoBehaviour
     /// <summary>
     /// Takes one hp unless already hurting or dead, plays the hurt or death sound, and removes the
     /// monster deadDelayTime after death. The hurt window lasts only with isNeedHurtCutdonw.
+    /// A stomp (isStep) that is taken bounces the player, as Monster.OnStepHit does.
     /// Returns whether the hit was taken.
     /// </summary>
-    protected bool TakeHurt()
+    protected bool TakeHurt(bool isStep)
     {
         if (isHutring || isMonsterDead)
         {
@@ -125,6 +126,11 @@ public class MonsterBase : MonoBehaviour
         if (isMonsterDead)
         {
             Destroy(gameObject, deadDelayTime);
+        }
+        if (isStep)
+        {
+            PlayerControl.self.ApplyStep();
+            PlayerControl.self.OnBounce(PlayerControl.self.jumpSpeed);
         }
         return true;
     }

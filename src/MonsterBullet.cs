@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A monster's bullet: flies along the direction set by SetMdir at speed, hurts the player it
-/// touches and goes; it also goes after lifeTime seconds.
+/// A monster's bullet: flies along the direction set by SetMdir at speed unless a non-kinematic
+/// Rigidbody carries it, hurts the player it touches and goes; it also goes after lifeTime seconds.
 /// </summary>
 public class MonsterBullet : MonoBehaviour
 {
@@ -22,7 +22,11 @@ public class MonsterBullet : MonoBehaviour
 
     void Update()
     {
-        transform.position += mdir * speed * Time.deltaTime;
+        Rigidbody body = GetComponent<Rigidbody>();
+        if (body == null || body.isKinematic)
+        {
+            transform.position += mdir * speed * Time.deltaTime;
+        }
     }
 
     void OnTriggerEnter(Collider other)

@@ -31,6 +31,6 @@ public class MonsterLanPangControl : MonsterBase
 
     public void PangZiHurt(bool isStep)
     {
-        TakeHurt();
+        TakeHurt(isStep);
     }
 }

@@ -1,15 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The shooting monster: walks along direction at speed (0 stands still) and, every shootInterval
-/// seconds while the player is within shootRange, fires bulletPrefab toward the player. Needs
-/// isNeedTurn, which makes MonsterBase track the player's side and distance.
+/// The shooting monster: every shootInterval seconds while the player is within shootRange, fires
+/// bulletPrefab toward the player. Needs isNeedTurn, which makes MonsterBase track the player's
+/// side and distance.
 /// </summary>
 public class MonsterShootControl : MonsterBase
 {
-    public float speed;
-    /// <summary>1 walks right, -1 left.</summary>
-    public int direction = 1;
     public GameObject bulletPrefab;
     /// <summary>Bullet spawn offset for a shot to the right; x is mirrored for the left.</summary>
     public Vector3 shootOffset = new Vector3(1f, 1f, 0f);
@@ -29,7 +26,6 @@ public class MonsterShootControl : MonsterBase
         {
             return;
         }
-        transform.Translate(Vector3.right * direction * speed * Time.deltaTime, Space.World);
         shootTime -= Time.deltaTime;
         if (shootTime <= 0 && PlayerControl.self && distanceToPlayer < shootRange)
         {
@@ -48,7 +44,7 @@ public class MonsterShootControl : MonsterBase
     /// </summary>
     public void ShootHurt(bool isStep)
     {
-        if (TakeHurt() && isNeedHurtBreak)
+        if (TakeHurt(isStep) && isNeedHurtBreak)
         {
             shootTime = shootInterval;
         }

@@ -104,7 +104,8 @@ public class PlayerControl : MonoBehaviour
 
     /// <summary>
     /// A falling player above the monster stomps it; any other touch of its attack trigger hurts
-    /// the player. A trigger with no Monster (the AI monsters) only hurts.
+    /// the player. A trigger with no Monster stomps the AI script of its monsterType on the monster
+    /// that holds it.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -113,9 +114,25 @@ public class PlayerControl : MonoBehaviour
         {
             return;
         }
+        MonsterBase ai = other.GetComponentInParent<MonsterBase>();
         if (attack.monster && MoveSpeed.y < 0 && transform.position.y > attack.monster.transform.position.y)
         {
             attack.monster.OnStepHit();
+        }
+        else if (!attack.monster && ai && MoveSpeed.y < 0 && transform.position.y > ai.transform.position.y)
+        {
+            switch (attack.monsterType)
+            {
+                case ColliderType.蓝胖子怪物:
+                    ai.GetComponent<MonsterLanPangControl>().PangZiHurt(true);
+                    break;
+                case ColliderType.串串怪物:
+                    ai.GetComponent<MonsterChuanChuan>().monsterHurt(true);
+                    break;
+                case ColliderType.射击怪物:
+                    ai.GetComponent<MonsterShootControl>().ShootHurt(true);
+                    break;
+            }
         }
         else
         {

@@ -145,7 +145,12 @@ public class MonsterTests : GameTest
 		b.AddComponent<BoxCollider>().isTrigger = true;
 		b.AddComponent<MonsterBullet>();
 		m.shootPrefab = b;
-		Run(0.8f);
+		Run(0.36f);
+		Transform bullet = GameObject.Find("Bullet(Clone)").transform;
+		float bx = bullet.position.x;
+		Run(0.1f);
+		Assert.Equal(bx + 0.2f, bullet.position.x, 3);
+		Run(0.34f);
 		PlayerControl p = PlayerControl.self;
 		Assert.Equal(1, m.direction);
 		Assert.Equal(m.shootSound, m.GetComponent<AudioSource>().lastOneShot);
@@ -160,6 +165,29 @@ public class MonsterTests : GameTest
 		Run(0.5f);
 		Assert.False(m.isAttack);
 		Assert.True(m.transform.position.x > x + 0.5f);
+	}
+
+	[Fact]
+	public void StompOnAnAiMonsterHurtsItAndBouncesThePlayer()
+	{
+		StartLevel();
+		LevelMonster().gameObject.SetActive(false);
+		GameObject go = ExampleScene.Make("Fatty", null, false);
+		var lan = go.AddComponent<MonsterLanPangControl>();
+		lan.speed = 0;
+		lan.MonsterHP = 2;
+		BoxCollider attack = ExampleScene.Add<BoxCollider>("Attack", go);
+		attack.isTrigger = true;
+		attack.center = new Vector3(0, 1, 0);
+		attack.size = new Vector3(1, 2, 1);
+		attack.gameObject.AddComponent<MonsterAttackTrigger>().monsterType = ColliderType.蓝胖子怪物;
+		go.SetActive(true);
+		PlayerControl p = PlayerControl.self;
+		p.transform.position = new Vector3(0, 3, 0);
+		Run(0.3f);
+		Assert.Equal(1, lan.MonsterHP);
+		Assert.Equal(3, p.UIHP);
+		Assert.True(p.MoveSpeed.y > 0);
 	}
 
 	static T Ai<T>(ColliderType type, float y) where T : Component

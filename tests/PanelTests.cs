@@ -69,7 +69,9 @@ public class PanelTests : GameTest
 	public void RestartReloadsTheMission()
 	{
 		Start();
+		PlayerControl.self.OnHurt(1, false);
 		Run(5.1f);
+		Assert.False(p.bloods[2].activeSelf);
 		p.OnPause();
 		PlayerControl old = PlayerControl.self;
 		PlayerStat stat = TSingleton<TmpRecordMgr>.Instance.playerStat;
@@ -87,6 +89,7 @@ public class PanelTests : GameTest
 		Assert.True(Panel("game_START").activeSelf);
 		Run(0.1f);
 		Assert.True(Panel("game_running").activeSelf);
+		Assert.True(p.bloods[2].activeSelf);
 	}
 
 	[Fact]

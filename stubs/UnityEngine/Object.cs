@@ -138,6 +138,7 @@ namespace UnityEngine
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+		public T GetComponentInParent<T>() => transform.parentRef == null || GetComponent<T>() != null ? GetComponent<T>() : transform.parentRef.GetComponentInParent<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 		public void BroadcastMessage(string methodName, object parameter = null) => go.BroadcastMessage(methodName, parameter);
