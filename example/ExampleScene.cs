@@ -112,6 +112,8 @@ public static class ExampleScene
 		RoleRelatePanel role = Add<RoleRelatePanel>("Role_Panel", root, false);
 		role.payPoint = new PayPoint { BuyRole = Add<UIButton>("BuyRole", role.gameObject), LevelAdd = Add<UIButton>("LevelAdd", role.gameObject, false) };
 		Add<GameBoxOpen>("game_BoxOpen2", root, false);
+		BuyPanel buy = Add<BuyPanel>("BuyPanel", root, false);
+		buy.label = Label("BuyLabel", buy.gameObject);
 		petBoxPanel box = Add<petBoxPanel>("PetBox", root, false);
 		box.BoxEff = Make("BoxEffect", box.gameObject, false);
 		box.GiftParent = Make("Gifts", box.gameObject);

@@ -41,22 +41,12 @@ public static class GameRecordUtil
 	}
 
 	/// <summary>
-	/// Buys count of a consumable at one diamond each. Without enough diamonds it starts the
-	/// Diamond_50 purchase, whose success buys again.
+	/// Spends nothing: opens the buy dialog ("BuyPanel") offering count of a consumable at one
+	/// diamond each.
 	/// </summary>
 	public static void BuyCurrency(UICurrencyType type, int count, bool useDiamond)
 	{
-		int price = count;
-		if (GetCurrency(UICurrencyType.Diamond) >= price)
-		{
-			CostCurrency(UICurrencyType.Diamond, price);
-			AddCurrency(type, count, UICurrencyType.Diamond);
-			LogSender.Instance.sendCurrencyCostLog(UICurrencyType.Diamond, price, type);
-		}
-		else
-		{
-			TSingleton<PaymentManager>.Instance.StartPayment(ChargeID.Diamond_50, null, null, delegate { BuyCurrency(type, count, useDiamond); });
-		}
+		UIManager.instance.ShowPanel("BuyPanel").GetComponent<BuyPanel>().SetGoods(type, count, useDiamond);
 	}
 
 	public static int GetRoleLevel(int roleId)

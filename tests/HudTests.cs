@@ -122,17 +122,26 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void MagnetWithoutStockBuysThenPauses()
+	public void MagnetWithoutStockOpensTheBuyDialog()
 	{
 		Start();
 		GameRecordUtil.AddCurrency(UICurrencyType.Diamond, 10);
+		GameObject panel = UIManager.instance.GetPanel("BuyPanel");
+		BuyPanel buy = panel.GetComponent<BuyPanel>();
 		p.ActiveMagnet();
+		Run(0.2f);
+		Assert.True(panel.activeSelf);
+		Assert.Equal("Magnet x10: 10 diamonds", buy.label.text);
+		Assert.Equal(0, Time.timeScale);
+		buy.OnClose();
+		Assert.Equal(0, Count(UICurrencyType.Tools2_Magnet));
+		Assert.Equal(1, Time.timeScale);
+		p.ActiveMagnet();
+		Run(0.2f);
+		buy.OnBuy();
 		Assert.Equal(10, Count(UICurrencyType.Tools2_Magnet));
 		Assert.Equal(0, Count(UICurrencyType.Diamond));
-		Assert.Equal(0, pc.magnetTime);
-		Run(0.06f);
+		Assert.False(panel.activeSelf);
 		Assert.Equal(1, Time.timeScale);
-		Run(0.06f);
-		Assert.Equal(0, Time.timeScale);
 	}
 }
