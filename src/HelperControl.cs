@@ -237,10 +237,10 @@ public class HelperControl : MonoBehaviour
         AttackCutdown();
         // A throw needs both the interval to have elapsed and an enemy in range; the ready flag
         // stays set until an enemy shows up.
-        if (isAttacking && isNeedAttack)
+        if (isAttacking && isNeedAttack && !helperAnimator.GetBool(helperAttackHash))
         {
-            // Started every step while both flags hold, until the coroutine clears isAttacking one
-            // second later, so several copies can overlap.
+            // The HelperAttack flag stays on until the coroutine clears it with isAttacking one
+            // second later, so one coroutine runs per throw.
             StartCoroutine(AnimatorHelper());
         }
     }

@@ -158,6 +158,8 @@ public class LevelObjectTests : GameTest
 		Rigidbody nut = GameObject.Find("Nut(Clone)").GetComponent<Rigidbody>();
 		Assert.Equal(go.transform.position + new Vector3(-0.5f, 1, 0), nut.transform.position);
 		Assert.Equal(new Vector3(-10, 0, 0), nut.velocity);
+		Run(1.4f);
+		Assert.True(anim.GetBool(attack));
 	}
 
 	[Fact]
