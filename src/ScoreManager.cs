@@ -83,8 +83,8 @@ public class ScoreManager : MonoBehaviour
 		if (score > 0)
 		{
 			GameObject scoreLabelObj = ScoreList.self.getScoreObj(scorePrefabParent,scorePrefab);
-			scoreLabelObj.SetActive(true);
 			scoreLabelObj.GetComponent<ScoreLabel>().init(PlayerControl.self.headTransform.position, score);
+			scoreLabelObj.SetActive(true);
 		}
 		// With several coins each flies in individually, and cointype is ignored.
 		if(coinCount > 1)
@@ -134,8 +134,8 @@ public class ScoreManager : MonoBehaviour
         if (score > 0)
         {
             GameObject scoreLabelObj = ScoreList.self.getScoreObj(gameObject, scorePrefab);
-            scoreLabelObj.SetActive(true);
             scoreLabelObj.GetComponent<ScoreLabel>().init(PlayerControl.self.headTransform.position, score);
+            scoreLabelObj.SetActive(true);
         }
 
         GameObject goldObj = null;

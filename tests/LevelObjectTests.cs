@@ -183,8 +183,15 @@ public class LevelObjectTests : GameTest
 		Assert.False(coin.gameObject.activeSelf);
 		Assert.Equal(PlayPanel.self.coinLabel.transform.position, coin.transform.position);
 		Assert.Empty(s.scorePrefabParent.GetComponentsInChildren<ScoreLabel>());
-		s.Create(0, 1);
+		s.Create(50, 1);
 		Assert.True(coin.gameObject.activeSelf);
+		Transform label = Assert.Single(s.scorePrefabParent.GetComponentsInChildren<ScoreLabel>()).transform;
+		float y = label.localPosition.y;
+		Run(1.1f);
+		Assert.Equal(y + 20, label.localPosition.y, 3);
+		s.Create(50, Vector3.zero);
+		Run(1.1f);
+		Assert.Equal(y + 20, label.localPosition.y, 3);
 	}
 
 	[Fact]
