@@ -382,6 +382,7 @@ public class CameraControl : MonoBehaviour
 		}
 		else if (ChangeProjection)
 		{
+			ChangeProjection = false;
 			_changing = true;
 			_currentT = 0;
 		}

@@ -123,6 +123,10 @@ public class CameraTests : GameTest
 		Run(0.2f);
 		Assert.False(c.orthographic);
 		Assert.Equal(0, c.projectionMatrix.GetRow(3).w);
+		cam.ProjectionChangeTime = 0;
+		cam.ChangeProjection = true;
+		Run(2 * Frame);
+		Assert.True(c.orthographic);
 	}
 
 	[Fact]
