@@ -320,6 +320,7 @@ public class CameraControl : MonoBehaviour
 				changeCount = true;
 			}
 
+			Camera.main.orthographic = !isOrthographic;
 			Camera.main.ResetProjectionMatrix();
 			persMat = Camera.main.projectionMatrix;
 		}
@@ -332,6 +333,7 @@ public class CameraControl : MonoBehaviour
 				changeCount = true;
 			}
 
+			Camera.main.orthographic = !isOrthographic;
 			Camera.main.ResetProjectionMatrix();
 			orthoMat = Camera.main.projectionMatrix;
 		}
@@ -359,7 +361,7 @@ public class CameraControl : MonoBehaviour
 		}
 		else
 		{
-			// The mode flips only here, and the reset gives the camera the new mode's own
+			// The mode flips for good only here, and the reset gives the camera the new mode's own
 			// projection.
 			_changing = false;
 			changeCount = false;

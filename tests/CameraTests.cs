@@ -106,6 +106,7 @@ public class CameraTests : GameTest
 		EngineLoop.Step(Frame);
 		Assert.False(c.orthographic);
 		Assert.Equal(54, c.fieldOfView, 3);
+		Assert.Equal(0.2f, c.projectionMatrix.GetRow(3).w, 3);
 		cam.ChangeProjection = true;
 		Run(0.2f);
 		Assert.True(c.orthographic);
@@ -120,6 +121,7 @@ public class CameraTests : GameTest
 		Assert.True(c.orthographic);
 		Assert.Equal(6, c.orthographicSize, 3);
 		Assert.Equal(40, c.fieldOfView);
+		Assert.Equal(0.8f, c.projectionMatrix.GetRow(3).w, 3);
 		Run(0.2f);
 		Assert.False(c.orthographic);
 		Assert.Equal(0, c.projectionMatrix.GetRow(3).w);
