@@ -112,8 +112,10 @@ public class GameFallStoneManager : MonoBehaviour
     /// </summary>
     public void ResetGameFallStone()
     {
+        StopCoroutine("delayMove");
         for (int i = 0; i < moveObjList.Count; i++)
         {
+            moveObjList[i].transform.DOKill();
             moveObjList[i].transform.position = new Vector3(transform.position.x, stoenList[i].startPoint, 0);
             stoenList[i].trigger.isTriggered = false;
         }

@@ -119,6 +119,11 @@ public class LevelObjectTests : GameTest
 		Assert.Equal(10, Y(1));
 		Go(50, 0.6f);
 		Assert.Equal(6, Y(0));
+		Go(70, 0.6f);
+		Assert.Equal(10, Y(0));
+		Go(50, 0.2f);
+		Go(70, 0.6f);
+		Assert.Equal(10, Y(0));
 	}
 
 	[Fact]
