@@ -201,8 +201,6 @@ public class FlexibleControl : MonoBehaviour {
                     recordInt = i / 2;
                     if (recordRemainder == 0)
                     {
-                        // Only even-index children signal completion, so the cycle advances only
-                        // when there are at least three copies.
                         neenFlexibleChildList[i].transform.DOLocalMoveX(recordInt * -childSize.x, flexTime).OnComplete(() =>
                         {
                             isExtend = false;
@@ -212,7 +210,12 @@ public class FlexibleControl : MonoBehaviour {
                     }
                     else
                     {
-                        neenFlexibleChildList[i].transform.DOLocalMoveX((recordInt + 1) * childSize.x, flexTime);
+                        neenFlexibleChildList[i].transform.DOLocalMoveX((recordInt + 1) * childSize.x, flexTime).OnComplete(() =>
+                        {
+                            isExtend = false;
+                            isflexing = false;
+                            isCanFlexing = extendStayTime == 0 ? true : false;
+                        });
                     }
 
                 }

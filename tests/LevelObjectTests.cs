@@ -53,6 +53,7 @@ public class LevelObjectTests : GameTest
 		single.isNeedMoveUp = single.FirstUpOrDown = true;
 		single.UpDistance = 1;
 		Transform multi = Flex(false, 3.5f).transform;
+		Transform two = Flex(false, 2).transform;
 		Run(0.3f);
 		Assert.Equal(1, single.transform.childCount);
 		Assert.Equal(new float[4], Xs(multi));
@@ -64,6 +65,7 @@ public class LevelObjectTests : GameTest
 		Assert.Equal(Vector3.one, single.transform.localScale);
 		Assert.Equal(0, single.transform.position.y);
 		Assert.Equal(new float[4], Xs(multi));
+		Assert.Equal(new float[2], Xs(two));
 	}
 
 	static T Zone<T>(GameObject root, float x) where T : Component
