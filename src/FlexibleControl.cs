@@ -199,24 +199,13 @@ public class FlexibleControl : MonoBehaviour {
                 {
                     recordRemainder = i % 2;
                     recordInt = i / 2;
-                    if (recordRemainder == 0)
+                    float x = recordRemainder == 0 ? recordInt * -childSize.x : (recordInt + 1) * childSize.x;
+                    neenFlexibleChildList[i].transform.DOLocalMoveX(x, flexTime).OnComplete(() =>
                     {
-                        neenFlexibleChildList[i].transform.DOLocalMoveX(recordInt * -childSize.x, flexTime).OnComplete(() =>
-                        {
-                            isExtend = false;
-                            isflexing = false;
-                            isCanFlexing = extendStayTime == 0 ? true : false;
-                        });
-                    }
-                    else
-                    {
-                        neenFlexibleChildList[i].transform.DOLocalMoveX((recordInt + 1) * childSize.x, flexTime).OnComplete(() =>
-                        {
-                            isExtend = false;
-                            isflexing = false;
-                            isCanFlexing = extendStayTime == 0 ? true : false;
-                        });
-                    }
+                        isExtend = false;
+                        isflexing = false;
+                        isCanFlexing = extendStayTime == 0 ? true : false;
+                    });
 
                 }
             }

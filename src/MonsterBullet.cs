@@ -9,9 +9,11 @@ public class MonsterBullet : MonoBehaviour
     public float speed = 8f;
     public float lifeTime = 5f;
     private Vector3 mdir;
+    private Rigidbody body;
 
     void Start()
     {
+        body = GetComponent<Rigidbody>();
         Destroy(gameObject, lifeTime);
     }
 
@@ -22,7 +24,6 @@ public class MonsterBullet : MonoBehaviour
 
     void Update()
     {
-        Rigidbody body = GetComponent<Rigidbody>();
         if (body == null || body.isKinematic)
         {
             transform.position += mdir * speed * Time.deltaTime;
