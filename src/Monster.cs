@@ -13,7 +13,7 @@ public class Monster : MonoBehaviour
     public int maxHP = 100;
     private int hp;
     public float force = 0;
-    private float curBackTime = 0;
+    private float curBackTime = float.MinValue;
     public float backTime;
     public Vector3 backAddForce = new Vector3(0, 0, 0);
     public int direction = 1;
@@ -639,6 +639,7 @@ public class Monster : MonoBehaviour
         // Does not restore hp or direction; SetHp must be called separately to refill health.
         transform.position = startPosition;
         gameObject.SetActive(true);
+        monster.SetActive(true);
         animator.SetBool(deadHash, false);
         animator.Play(walkHash);
         trigger.enabled = true;

@@ -109,6 +109,7 @@ public class MonsterTests : GameTest
 		m.ResetState();
 		m.SetHp(2);
 		Assert.Equal(start, m.transform.position);
+		Assert.True(m.monster.activeSelf);
 		Run(0.5f);
 		Assert.True(m.monster.activeSelf && m.triggerAttack.enabled && m.GetComponent<Collider>().enabled);
 		Assert.True(m.transform.position.x < start.x - 0.5f);
