@@ -112,7 +112,7 @@ public class TextureTool : MonoBehaviour
                 // The disk copy is tried first, and a read error falls back to the URL.
                 if ( File.Exists(dataVO.Path) )
                 {
-                    www = new WWW(dataVO.Path) ;
+                    www = new WWW("file://" + dataVO.Path) ;
                     yield return www ;
                     if ( string.IsNullOrEmpty(www.error) )
                     {
@@ -147,6 +147,10 @@ public class TextureTool : MonoBehaviour
                 // This is sent even when texture is null. Callers then get null and the entry
                 // stays without a texture, so a later request for the URL downloads again.
                 dataVO.SendCallback(texture) ;
+                if ( www != null )
+                {
+                    www.Dispose() ;
+                }
             }
             // The next batch is rebuilt from entries that still have waiting callbacks. Requests
             // made while this pass yielded only touched dataDic. Entries are never removed.
