@@ -87,7 +87,8 @@ public class musicManager : MonoBehaviour
         // heard alone.
         if (MusicManager.self)
             MusicManager.self.GetComponent<AudioSource>().Stop();
-        EFF.PlayOneShot(bossWarning);
+        if (GameRecordUtil.MusicVolumn > 0)
+            EFF.PlayOneShot(bossWarning);
         // Invoke looks the method up by name, so renaming OnPlayBossBG means changing this string.
         // The boss background starts three seconds after the warning.
         Invoke("OnPlayBossBG", 3f);
