@@ -1,4 +1,4 @@
-// Stand-in for Unity's camera, animation, audio, particles, textures, resources, PlayerPrefs, WWW, gizmos, IMGUI and
+// Stand-in for Unity's camera, animation, audio, particles, textures, resources, PlayerPrefs, WWW, gizmos, GL, IMGUI and
 // inspector attributes. Rendering is not rebuilt: these keep their state (camera fields and projection, animator
 // parameters and state, playing clips, simulated particle time) so that the game's code runs against them.
 using System;
@@ -283,6 +283,11 @@ namespace UnityEngine
 	{
 		public static Color color { get; set; }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
+	}
+
+	public static class GL
+	{
+		public static bool invertCulling;
 	}
 
 	public static class GUI
