@@ -258,7 +258,7 @@ public class HelperControl : MonoBehaviour
         // Only the sign of the configured offset is replaced, so its x points to the facing side,
         // e.g. 0.5 becomes -0.5 when moving left.
         attackFirstPos.x = Mathf.Abs(attackFirstPos.x) * moveDirction;
-        GameObject attackObj = Instantiate(attackPrefab, transform.position + attackFirstPos, transform.rotation) as GameObject;
+        GameObject attackObj = Instantiate(attackPrefab, transform.position + attackFirstPos, transform.rotation);
         Rigidbody attackRiger = attackObj.GetComponent<Rigidbody>();
         // Velocity is set only on non-kinematic bodies; a kinematic projectile keeps whatever
         // motion its prefab gives it.

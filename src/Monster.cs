@@ -481,12 +481,12 @@ public class Monster : MonoBehaviour
 
     public void OnExplode()
     {
-        OnExplode((GameObject)null);
+        OnExplode(null);
     }
 
     public void OnExplode(ExplodeType et)
     {
-        OnExplode((GameObject)null);
+        OnExplode(null);
     }
 
     /// <summary>
@@ -628,7 +628,7 @@ public class Monster : MonoBehaviour
             return;
         }
         MonsterConfig mc = ConfigManager.Instance.GetConfig<MonsterConfig>("MonsterConfig");
-        GameObject go = (GameObject)Instantiate(mc.bigCoin, transform.position + mc.bigCoinShift, Quaternion.identity);
+        GameObject go = Instantiate(mc.bigCoin, transform.position + mc.bigCoinShift, Quaternion.identity);
         go.SetActive(true);
     }
     /// <summary>
@@ -675,7 +675,7 @@ public class Monster : MonoBehaviour
             // The x offset is mirrored for the current facing so the bullet spawns in front; y and
             // z are unchanged.
             origin.x *= direction;
-            GameObject bullet = (GameObject)Instantiate(shootPrefab, transform.position + origin, shootPrefab.transform.rotation);
+            GameObject bullet = Instantiate(shootPrefab, transform.position + origin, shootPrefab.transform.rotation);
             bullet.GetComponent<MonsterBullet>().SetMdir(mAttackDir, 0, 0);
             if (direction < 0)
             {

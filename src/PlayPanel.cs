@@ -298,7 +298,7 @@ public class PlayPanel : MonoBehaviour
 	
 	private void destoryEffect()
 	{
-        GameObject go = (GameObject)Instantiate(hurtEffect, changeHeart.transform.position, Quaternion.identity);
+        GameObject go = Instantiate(hurtEffect, changeHeart.transform.position, Quaternion.identity);
         DestroyObject(go, 1f);
     }
 	

@@ -172,7 +172,7 @@ public class ScoreManager : MonoBehaviour
 		Vector3 pos = worldPos;
 		for(int i = 0; i < coinNum; i ++)
 		{
-			GameObject obj = Instantiate(coinGamePrefab, pos, Quaternion.identity) as GameObject;
+			Instantiate(coinGamePrefab, pos, Quaternion.identity);
 			
 			yield return new WaitForSeconds(0.1f);
 			
