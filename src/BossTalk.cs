@@ -23,8 +23,7 @@ public class BossTalk
         {
             if (bossString != string.Empty)
             {
-                string[] _stringArray = bossString.Split('_');
-                return _stringArray;
+                return bossString.Split('_');
             }
             return null;
         }
@@ -39,8 +38,7 @@ public class BossTalk
         {
             if (playerString != string.Empty)
             {
-                string[] _stringArray = playerString.Split('_');
-                return _stringArray;
+                return playerString.Split('_');
             }
             return null;
         }

@@ -406,17 +406,13 @@ public class CameraControl : MonoBehaviour
 
 		if (isReset)
 		{
-			float _tumpSize = Mathf.Lerp(startMoveSize, endMoveSize, t);
-
-			Camera.main.orthographicSize = _tumpSize;
+			Camera.main.orthographicSize = Mathf.Lerp(startMoveSize, endMoveSize, t);
 
 			Camera.main.fieldOfView = finalSize; 
 		}
 		else
 		{
-			float _tumpSize = Mathf.Lerp(startMoveSize, endMoveSize, t);
-
-			Camera.main.fieldOfView = _tumpSize;
+			Camera.main.fieldOfView = Mathf.Lerp(startMoveSize, endMoveSize, t);
 
 			Camera.main.orthographicSize = finalSize;
 		}

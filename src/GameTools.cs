@@ -7,11 +7,7 @@ public class GameTools
 {
     public static string getDataPath()
     {
-        string path = string.Empty;
-        
-        path = "jar:file://" + Application.dataPath + "!/assets";
-
-        return path;
+        return "jar:file://" + Application.dataPath + "!/assets";
     }
 
 

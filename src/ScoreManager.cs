@@ -138,11 +138,9 @@ public class ScoreManager : MonoBehaviour
             scoreLabelObj.SetActive(true);
         }
 
-        GameObject goldObj = null;
-
         // Always spawns a star, flying from pos, parented to this object instead of the star
         // parent.
-        goldObj = ScoreList.self.getStarObj(gameObject, StatPrefab);
+        GameObject goldObj = ScoreList.self.getStarObj(gameObject, StatPrefab);
         BackgroundWorker.Instance.Play(0.4f, delayDisplayStar);
         if (goldObj != null)
         {
