@@ -168,7 +168,7 @@ public class FlexibleControl : MonoBehaviour {
                 {
                     isExtend = false;
                     isflexing = false;
-                    isCanFlexing = extendStayTime == 0 ? true : false;
+                    isCanFlexing = extendStayTime == 0;
                 });
             }
             else
@@ -178,7 +178,7 @@ public class FlexibleControl : MonoBehaviour {
                 {
                     isExtend = true;
                     isflexing = false;
-                    isCanFlexing = shortenStayTime == 0 ? true : false;
+                    isCanFlexing = shortenStayTime == 0;
                 });
             }
         }
@@ -204,7 +204,7 @@ public class FlexibleControl : MonoBehaviour {
                     {
                         isExtend = false;
                         isflexing = false;
-                        isCanFlexing = extendStayTime == 0 ? true : false;
+                        isCanFlexing = extendStayTime == 0;
                     });
 
                 }
@@ -220,7 +220,7 @@ public class FlexibleControl : MonoBehaviour {
                     {
                         isExtend = true;
                         isflexing = false;
-                        isCanFlexing = shortenStayTime == 0 ? true : false;
+                        isCanFlexing = shortenStayTime == 0;
                     });
                 }
             }

@@ -35,8 +35,8 @@ public class MoveObstacle:MonoBehaviour
 
     void Start()
     {
-        isMoveLeftOrUp = (firstDirection == MoveDirection.向左 || firstDirection == MoveDirection.向上) ? true : false;
-        isMoveLeftRight = (firstDirection == MoveDirection.向左 || firstDirection == MoveDirection.向右) ? true : false;
+        isMoveLeftOrUp = firstDirection == MoveDirection.向左 || firstDirection == MoveDirection.向上;
+        isMoveLeftRight = firstDirection == MoveDirection.向左 || firstDirection == MoveDirection.向右;
         recordLeftDelayTime = delayTimeInLeftOrUp;
         recordRightDelayTime = delayTimeInRightOrDown;
     }
