@@ -322,7 +322,7 @@ public class HelperControl : MonoBehaviour
             preHelpJumpY = transform.position.y;
         }
         helperAnimator.SetBool(helpJumpHash, true);
-        transform.Translate(Vector3.up * jumpSpeed * 1, Space.World);
+        transform.Translate(Vector3.up * jumpSpeed, Space.World);
 
     }
 

@@ -34,7 +34,7 @@ public class LTAdButton : MonoBehaviour ,IDownTexture
             gameObject.SetActive(false) ;
             return ;
         }
-        btnObj = transform.transform.GetChild(0).gameObject ;
+        btnObj = transform.GetChild(0).gameObject ;
         Button btn = btnObj.GetComponent<Button>() ;
         btn.onClick.AddListener(OnClick) ;
         img = btnObj.GetComponent<UITexture>() ;
