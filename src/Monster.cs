@@ -442,9 +442,8 @@ public class Monster : MonoBehaviour
             if (hp <= 0)
             {
                 triggerAttack.enabled = false;
-                // Max with one argument simply returns 0.25 times backTime, so death waits a
-                // quarter of the knockback time.
-                BackgroundWorker.Instance.Play(Mathf.Max(0.25f * backTime), delegate
+                // Death waits a quarter of the knockback time.
+                BackgroundWorker.Instance.Play(0.25f * backTime, delegate
                 {
                     if (direction == 1)
                     {
