@@ -425,7 +425,7 @@ public class PlayPanel : MonoBehaviour
 		{
 			PlayerControl.self.magnetTime = 5;
 			GameRecordUtil.AddCurrency(UICurrencyType.Tools2_Magnet, -1, UICurrencyType.None);
-			recoardManager.AddCostItem(4, 1);
+			recoardManager.AddCostItem((int)UICurrencyType.Tools2_Magnet, 1);
 			UpdateUI();
 		}
 		else
