@@ -3,9 +3,9 @@ using UnityEngine;
 public class Forg : MonoBehaviour
 {
     private Animation animation;
-    private const string ani1 = "croak_01";
-    private const string ani2 = "hop_01";
-    private const string ani3 = "idle_01";
+    private const string aniCroak = "croak_01";
+    private const string aniHop = "hop_01";
+    private const string aniIdle = "idle_01";
 
     void Awake()
     {
@@ -30,16 +30,16 @@ public class Forg : MonoBehaviour
         int a = UnityEngine.Random.Range(1, 15);
         if (a < 5)
         {
-            animation.Play(ani1);
+            animation.Play(aniCroak);
         }
         else if (a > 6 && a < 10)
         {
-            animation.Play(ani2);
+            animation.Play(aniHop);
         }
 
         else
         {
-            animation.Play(ani3);
+            animation.Play(aniIdle);
         }
 
     }

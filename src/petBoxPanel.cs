@@ -11,7 +11,7 @@ public class petBoxPanel : MonoBehaviour {
 
     Animator animators;
     int animsParam;
-    int animsParam1;
+    int animsCloseParam;
     public GameObject GiftParent;
     public AudioClip openBox;
 
@@ -37,7 +37,7 @@ public class petBoxPanel : MonoBehaviour {
         BoxEff = obj;
         animators = anim;
         animsParam = temp;
-        animsParam1 = close;
+        animsCloseParam = close;
     }
 
     public void BoxOpenEff()
@@ -55,7 +55,7 @@ public class petBoxPanel : MonoBehaviour {
     {
         BoxEff.SetActive(false);
         GiftParent.SetActive(false);
-        animators.SetBool(animsParam1, true);
+        animators.SetBool(animsCloseParam, true);
         // The second box-open panel is notified only when UIManager has it.
         if (UIManager.instance.GetPanel("game_BoxOpen2"))
         {
