@@ -95,9 +95,9 @@ public class GameFallStoneManager : MonoBehaviour
         {
             // Stones are spawned without a parent at this object's X position, at their startPoint
             // height and at z 0.
-            GameObject maneg = Instantiate(stoenList[i].stoneObj, new Vector3(transform.position.x, stoenList[i].startPoint, 0), stoenList[i].stoneObj.transform.rotation);
-            maneg.name = "Stone_" + i;
-            moveObjList.Add(maneg);
+            GameObject stone = Instantiate(stoenList[i].stoneObj, new Vector3(transform.position.x, stoenList[i].startPoint, 0), stoenList[i].stoneObj.transform.rotation);
+            stone.name = "Stone_" + i;
+            moveObjList.Add(stone);
         }
     }
     void InitReset(ResurrectPoint rp)

@@ -259,13 +259,13 @@ public class HelperControl : MonoBehaviour
         // e.g. 0.5 becomes -0.5 when moving left.
         attackFirstPos.x = Mathf.Abs(attackFirstPos.x) * moveDirction;
         GameObject attackObj = Instantiate(attackPrefab, transform.position + attackFirstPos, transform.rotation);
-        Rigidbody attackRiger = attackObj.GetComponent<Rigidbody>();
+        Rigidbody attackRigidbody = attackObj.GetComponent<Rigidbody>();
         // Velocity is set only on non-kinematic bodies; a kinematic projectile keeps whatever
         // motion its prefab gives it.
-        if (attackRiger && !attackRiger.isKinematic)
+        if (attackRigidbody && !attackRigidbody.isKinematic)
         {
             attackSpeed.x = Mathf.Abs(attackSpeed.x) * moveDirction;
-            attackRiger.velocity = attackSpeed;
+            attackRigidbody.velocity = attackSpeed;
         }
 
 

@@ -566,13 +566,13 @@ public class Monster : MonoBehaviour
         }
     }
 
-    public void OnFlash(bool var)
+    public void OnFlash(bool isShow)
     {
         for (int i = 0; i < bodys.Length; i++)
         {
             if (null != bodys[i])
             {
-                bodys[i].SetActive(var);
+                bodys[i].SetActive(isShow);
             }
         }
     }
@@ -656,9 +656,9 @@ public class Monster : MonoBehaviour
     /// Sets the maximum and current hp together, which is the only shown way to refill hp after
     /// Awake.
     /// </summary>
-    public void SetHp(int var)
+    public void SetHp(int newMaxHP)
     {
-        maxHP = var;
+        maxHP = newMaxHP;
         hp = maxHP;
     }
     #region 射击小怪方法

@@ -129,8 +129,8 @@ public class PlayPanel : MonoBehaviour
 		// unless a demo guide is running.
 		if (ldat.scname == "test1" ||  ldat .scname =="game02" )
 		{
-			GameObject thitLine = GameObject.Find("GuideAttack");
-			throwButton.SetActive(thitLine == null || GuideControl.GetInDemoControl()!=null);
+			GameObject guideAttack = GameObject.Find("GuideAttack");
+			throwButton.SetActive(guideAttack == null || GuideControl.GetInDemoControl()!=null);
 		}
 		else
 		{
